@@ -11,4 +11,9 @@ sealed partial class _SmallBasicProgram
 	private static Primitive i;
 	private static Primitive a;
 	private static Primitive f;
+
+	private static void Main()
+	{
+		_Main();
+	}
 }
