@@ -1,4 +1,3 @@
-using System.Resources;
 using Microsoft.SmallBasic.Library;
 
 partial class _SmallBasicProgram
